@@ -109,7 +109,7 @@ public class ChessDrag : MonoBehaviour
             {
                 // if blank, play card
                 m_card = hand.GetComponent<HandController>().handCards[transform.GetSiblingIndex()];
-                board.GetComponent<BoardController>().acceptHandCard(index, m_card);
+                if(board.GetComponent<BoardController>().acceptHandCard(index, m_card))
                 // Remove after the board has taken the card, using the same sibling index as the
                 // read above.
                 hand.GetComponent<HandController>().removeCard(transform.GetSiblingIndex());
