@@ -128,7 +128,7 @@ namespace UnityEngine
             if (p != null) p.children.Add(this);
         }
 
-        // Rotation is not kept in the stand-in's space, so only position and scale are undone.
+        // Rotation is left out: only the position and the scale are undone.
         public Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 d = point - position;
