@@ -91,16 +91,17 @@ public static class Scenes
             GameObject shop = Make("CanvasCards", "CanvasCards", null, 0, 0);
             for (int i = 0; i < 7; i++)
             {
-                GameObject card = Make("Shop " + i, null, shop, -6 + 2 * i, 4);
+                float x = -6 + 2 * i;
+                GameObject card = Make("Shop " + i, null, shop, x, 4);
                 card.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
                 CardDisplay display = card.AddComponent<CardDisplay>();
                 display.card = game.AllEnemyCards[i];
-                display.cardFace = Make("Face", null, card, -6 + 2 * i, 4).AddComponent<Image>();
-                display.cardTitle = Make("Title", null, card, -6 + 2 * i, 4).AddComponent<Text>();
-                display.description = Make("Description", null, card, -6 + 2 * i, 4).AddComponent<Text>();
-                display.HP = Make("HP", null, card, -6 + 2 * i, 4).AddComponent<Text>();
-                display.Cost = Make("Cost", null, card, -6 + 2 * i, 4).AddComponent<Text>();
-                display.Attack = Make("Attack", null, card, -6 + 2 * i, 4).AddComponent<Text>();
+                display.cardFace = Make("Face", null, card, x, 4).AddComponent<Image>();
+                display.cardTitle = Make("Title", null, card, x, 4).AddComponent<Text>();
+                display.description = Make("Description", null, card, x, 4).AddComponent<Text>();
+                display.HP = Make("HP", null, card, x, 4).AddComponent<Text>();
+                display.Cost = Make("Cost", null, card, x, 4).AddComponent<Text>();
+                display.Attack = Make("Attack", null, card, x, 4).AddComponent<Text>();
                 card.AddComponent<DragCards>();
             }
 
