@@ -127,9 +127,7 @@ public class GamePlay : MonoBehaviour
 
     public void Shuffle()
     {
-        // Shuffle is refused once population has reached MAX_POPULATION, even when there is enough
-        // gold.
-        if(Gold >= SHUFFLE_COST && population < MAX_POPULATION)
+        if(Gold >= SHUFFLE_COST)
         {   
             Gold -= SHUFFLE_COST;
             GoldText.text = "Gold: $" + Gold;
@@ -481,15 +479,15 @@ public class GamePlay : MonoBehaviour
                         yield return new WaitForSeconds(breath_shake_buffer);
                         for (int j = 0; j < enemyCount; j++){
                             enemy_pos = Enemy.GetComponent<EnemyController>().kthActive(j);
-                            if (enemy_pos > -1) {
+                            // The target is looked up again before each enemy attack because
+                            // the earlier Shake may have removed the board card; once
+                            // kthActive returns -1 the remaining enemies skip their attack.
+                            you_pos = Board.GetComponent<BoardController>().kthActive(0);
+                            if (enemy_pos > -1 && you_pos > -1) {
                                 MonoBehaviour.print("enemy_pos is : " + enemy_pos);
                                 StartCoroutine(Breath(Enemy.transform.GetChild(enemy_pos))); //card showing power period
                                 yield return new WaitForSeconds(breath_shake_buffer - 1); 
                                 StartCoroutine(ArrowShooting(1, you_pos, enemy_pos));//Buffer so that you can see your card shows what its doing and then arrow goes off
-                                // The target is looked up again after each enemy attack because
-                                // the earlier Shake may have removed the board card; once
-                                // kthActive returns -1 the remaining enemies skip their attack.
-                                you_pos = Board.GetComponent<BoardController>().kthActive(0);
                                 if (you_pos > -1) {
                                     MonoBehaviour.print("you_pos is: " + you_pos);
                                     StartCoroutine(Shake(Board.transform.GetChild(you_pos), Enemy.GetComponent<EnemyController>().EnemyCards[enemy_pos], 0, you_pos)); //if enemy's your's attack is half of our attack, your card attacks enemy
@@ -625,10 +623,9 @@ public class GamePlay : MonoBehaviour
                             if(board_energy_points[j] == 1){
                                 int correspondingPosition = board_posindex[j];
                                 if(Board.GetComponent<BoardController>().positions[correspondingPosition] == 1){
-                                    // The attacker slot comes from kthActive(j) at this moment,
-                                    // not from the captured board_posindex[j], so after a removal
-                                    // these two can point to different cards.
-                                    you_pos = Board.GetComponent<BoardController>().kthActive(j);
+                                    // The attacker is the captured slot itself, so a removal
+                                    // earlier in the pass does not shift it to another card.
+                                    you_pos = correspondingPosition;
                                     --board_energy_points[j];
                                     break;
                                 }
@@ -659,7 +656,7 @@ public class GamePlay : MonoBehaviour
                             if(enemy_energy_points[j] == 1){
                                 int correspondingPosition = enemy_posindex[j];
                                 if(Enemy.GetComponent<EnemyController>().positions[correspondingPosition] == 1){
-                                    enemy_pos = Enemy.GetComponent<EnemyController>().kthActive(j);
+                                    enemy_pos = correspondingPosition;
                                     --enemy_energy_points[j];
                                     break;
                                 }
@@ -721,9 +718,8 @@ public class GamePlay : MonoBehaviour
         UpdatePopulation();
         
 
-        // Shuffle charges SHUFFLE_COST like a manual shuffle and only runs if there is enough gold
-        // and population is below MAX_POPULATION, so the new hand is taken out of this round's
-        // income.
+        // Shuffle charges SHUFFLE_COST like a manual shuffle and only runs if there is enough gold,
+        // so the new hand is taken out of this round's income.
         Shuffle();
         GoldText.text = "Gold: $" + Gold;
         canvasCards.transform.gameObject.SetActive(true);

@@ -95,6 +95,12 @@ public class BoardTests
             Assert.InRange(ShopCard(i).GetComponent<CardDisplay>().card.ID, 1, 99);
         }
         Assert.Equal("shuffle", game.GetComponent<AudioSource>().played.Last().name);
+
+        game.addGold(62);
+        for (int i = 0; i < 12; i++) Scenes.Click("Upgrade");
+        Assert.Equal(8, game.getPopulation());
+        Scenes.Click("Shuffle");
+        Assert.Equal(0, game.getGold());
     }
 
     [Fact]
@@ -230,6 +236,20 @@ public class BoardTests
         Assert.Equal(10, game.getHP());
         Assert.Equal("pidgey", BoardCard(0));
         Assert.Equal(2, board.HPs[0]);
+    }
+
+    [Fact]
+    public void EachCardOfABoardLargerThanTheEnemyTeamAttacksOnceAPassEvenAfterOneFalls()
+    {
+        game.addGold(4);
+        Scenes.Click("Upgrade");
+        for (int i = 0; i < 2; i++) hand.addCard(game.FindCardFromID(2));
+        Play(0, 0);
+        Play(1, 1);
+        Battle();
+        Assert.Equal(10, game.getHP());
+        Assert.Equal("caterpie", BoardCard(1));
+        Assert.Equal(2, board.HPs[1]);
     }
 
     [Fact]
