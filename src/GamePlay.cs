@@ -488,11 +488,9 @@ public class GamePlay : MonoBehaviour
                                 StartCoroutine(Breath(Enemy.transform.GetChild(enemy_pos))); //card showing power period
                                 yield return new WaitForSeconds(breath_shake_buffer - 1); 
                                 StartCoroutine(ArrowShooting(1, you_pos, enemy_pos));//Buffer so that you can see your card shows what its doing and then arrow goes off
-                                if (you_pos > -1) {
-                                    MonoBehaviour.print("you_pos is: " + you_pos);
-                                    StartCoroutine(Shake(Board.transform.GetChild(you_pos), Enemy.GetComponent<EnemyController>().EnemyCards[enemy_pos], 0, you_pos)); //if enemy's your's attack is half of our attack, your card attacks enemy
-                                    yield return new WaitForSeconds(breath_shake_buffer); 
-                                }                  
+                                MonoBehaviour.print("you_pos is: " + you_pos);
+                                StartCoroutine(Shake(Board.transform.GetChild(you_pos), Enemy.GetComponent<EnemyController>().EnemyCards[enemy_pos], 0, you_pos)); //if enemy's your's attack is half of our attack, your card attacks enemy
+                                yield return new WaitForSeconds(breath_shake_buffer); 
                             }
                         }
                     }
