@@ -8,9 +8,9 @@ using UnityEngine;
 public class BoardController : MonoBehaviour
 {   
     //BOARD SPECIFIC CONSTANTS
-    public int[] positions = new int[21];
-    public Cards[] boardCards = new Cards[21];
-    public int[] HPs = new int[21];
+    public int[] positions = new int[TOTAL_BOARD_SIZE];
+    public Cards[] boardCards = new Cards[TOTAL_BOARD_SIZE];
+    public int[] HPs = new int[TOTAL_BOARD_SIZE];
     public int board_size;
     public const int TOTAL_BOARD_SIZE = 21;
     public GameObject canvas = null;

@@ -169,11 +169,11 @@ public class GamePlay : MonoBehaviour
 
     public void Upgrade()
     {
-        // Each upgrade costs UPGRADE_COST gold and adds 3 exp directly, not UPGRADE_EXP.
+        // Each upgrade costs UPGRADE_COST gold and adds UPGRADE_EXP exp.
         if (Gold >= UPGRADE_COST && population < MAX_POPULATION)
         {
             Gold -= UPGRADE_COST;
-            exp += 3;
+            exp += UPGRADE_EXP;
             UpdatePopulation();
             GoldText.text = "Gold: $" + Gold;
         }

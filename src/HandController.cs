@@ -8,8 +8,8 @@ using UnityEngine;
 public class HandController : MonoBehaviour
 {
     //HAND SPECIFIC CONSTANTS
-    public int[] positions = new int[14];
-    public Cards[] handCards = new Cards[14];
+    public int[] positions = new int[TOTAL_HAND_SIZE];
+    public Cards[] handCards = new Cards[TOTAL_HAND_SIZE];
     public const int TOTAL_HAND_SIZE = 14;
 
     /// <summary>
