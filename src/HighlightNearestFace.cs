@@ -93,7 +93,7 @@ public class HighlightNearestFace : MonoBehaviour {
 		
 		// The centre is the average of the distinct vertices. Corners (0,0,0), (2,0,0), (0,0,2)
 		// and (2,0,2) give (1,0,1).
-		float len = (float)face.distinctIndices.Length;
+		float len = face.distinctIndices.Length;
 		v.x /= len;
 		v.y /= len;
 		v.z /= len;
