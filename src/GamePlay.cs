@@ -140,18 +140,18 @@ public class GamePlay : MonoBehaviour
                     }
                 }
                 int len = GoodCards.Count;
-                List<Cards> PilesOfShit = new List<Cards>();
+                List<Cards> PickedCards = new List<Cards>();
                 // Picks 7 cards with replacement, so duplicates are possible. An empty pool makes
                 // Random.Range(0, 0) return 0 and the indexing throws.
                 for (int i = 0; i < 7; i++){
                    int idx = Random.Range(0, len);
-                    PilesOfShit.Add(GoodCards[idx]); 
+                    PickedCards.Add(GoodCards[idx]); 
                 }
                 for (int i = 0; i < 7; i++)
                 {
                     // canvasCards must have at least 7 children, one for each shop slot.
                     canvasCards.transform.GetChild(i).gameObject.SetActive(true);
-                    canvasCards.transform.GetChild(i).GetComponent<CardDisplay>().card = PilesOfShit[i];
+                    canvasCards.transform.GetChild(i).GetComponent<CardDisplay>().card = PickedCards[i];
                 }
                 sound_effect.clip = shuffle_sound;
                 sound_effect.Play();
