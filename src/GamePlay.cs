@@ -440,15 +440,15 @@ public class GamePlay : MonoBehaviour
                     } 
                     else {
                         yourTurn = true;
-                        int you_pos = Enemy.GetComponent<EnemyController>().kthActive((i-1)/2); //corresponding to your position
-                        int enemy_pos = Board.GetComponent<BoardController>().kthActive(0); //corresponding to enemy position
-                        if (you_pos > -1 && enemy_pos > -1) {
-                            MonoBehaviour.print("enemy_pos is : " + you_pos);
-                            MonoBehaviour.print("you_pos is: " + enemy_pos);
-                            StartCoroutine(Breath(Enemy.transform.GetChild(you_pos))); //card showing power period
+                        int enemy_pos = Enemy.GetComponent<EnemyController>().kthActive((i-1)/2); //corresponding to enemy position
+                        int you_pos = Board.GetComponent<BoardController>().kthActive(0); //corresponding to your position
+                        if (enemy_pos > -1 && you_pos > -1) {
+                            MonoBehaviour.print("enemy_pos is : " + enemy_pos);
+                            MonoBehaviour.print("you_pos is: " + you_pos);
+                            StartCoroutine(Breath(Enemy.transform.GetChild(enemy_pos))); //card showing power period
                             yield return new WaitForSeconds(breath_shake_buffer - 1); 
-                            StartCoroutine(ArrowShooting(1, enemy_pos, you_pos));//Buffer so that you can see your card shows what its doing and then arrow goes off
-                            StartCoroutine(Shake(Board.transform.GetChild(enemy_pos), Enemy.GetComponent<EnemyController>().EnemyCards[you_pos] , 0, enemy_pos)); //if enemy's your's attack is half of our attack, your card attacks enemy
+                            StartCoroutine(ArrowShooting(1, you_pos, enemy_pos));//Buffer so that you can see your card shows what its doing and then arrow goes off
+                            StartCoroutine(Shake(Board.transform.GetChild(you_pos), Enemy.GetComponent<EnemyController>().EnemyCards[enemy_pos] , 0, you_pos)); //if enemy's your's attack is half of our attack, your card attacks enemy
                             yield return new WaitForSeconds(breath_shake_buffer);                   //buffer while card is taking damage
                         }
                     }
@@ -533,50 +533,50 @@ public class GamePlay : MonoBehaviour
                         }
                         else { //1st position of yours attacks 0th of theirs, 3rd attacks 0th if teamsize <= 2, 3rd attacsk 1st if teamsize = 2 
                                //4th attacsk 0th if teamsize = 1, 4th attacks 1st if teamsize = 2, 4th attacks 2nd if teamsize = 3
-                            int you_pos;
+                            int enemy_pos;
                             if (your_pos == 1){
-                                you_pos = Enemy.GetComponent<EnemyController>().kthActive(0);
+                                enemy_pos = Enemy.GetComponent<EnemyController>().kthActive(0);
                             }
                             else if (your_pos == 3) {
                                 if (Enemy.GetComponent<EnemyController>().EnemyTeamSize == 3) {
-                                    you_pos = Enemy.GetComponent<EnemyController>().kthActive(1);
+                                    enemy_pos = Enemy.GetComponent<EnemyController>().kthActive(1);
                                 }
                                 else if (Enemy.GetComponent<EnemyController>().EnemyTeamSize == 2) {
-                                    you_pos = Enemy.GetComponent<EnemyController>().kthActive(0);
+                                    enemy_pos = Enemy.GetComponent<EnemyController>().kthActive(0);
                                 }
                                 else {
-                                    you_pos = Enemy.GetComponent<EnemyController>().kthActive(0);
+                                    enemy_pos = Enemy.GetComponent<EnemyController>().kthActive(0);
                                 }
                             }
                             else if (your_pos == 4) {
                                 if (Enemy.GetComponent<EnemyController>().EnemyTeamSize == 3) {
-                                    you_pos = Enemy.GetComponent<EnemyController>().kthActive(2);
+                                    enemy_pos = Enemy.GetComponent<EnemyController>().kthActive(2);
                                 }
                                 else if (Enemy.GetComponent<EnemyController>().EnemyTeamSize == 2) {
-                                    you_pos = Enemy.GetComponent<EnemyController>().kthActive(1);
+                                    enemy_pos = Enemy.GetComponent<EnemyController>().kthActive(1);
                                 }
                                 else if (Enemy.GetComponent<EnemyController>().EnemyTeamSize == 1) {
-                                    you_pos = Enemy.GetComponent<EnemyController>().kthActive(0);
+                                    enemy_pos = Enemy.GetComponent<EnemyController>().kthActive(0);
                                 }
                                 else {
-                                    you_pos = Enemy.GetComponent<EnemyController>().kthActive(0);
+                                    enemy_pos = Enemy.GetComponent<EnemyController>().kthActive(0);
                                 }
                                     
                             }
                             else {
-                                you_pos = Enemy.GetComponent<EnemyController>().kthActive(0);
+                                enemy_pos = Enemy.GetComponent<EnemyController>().kthActive(0);
                                 MonoBehaviour.print("Never Exist Case Occurs? WTFWCNM");
                             }
                             // Enemy attacks in this branch always aim at the first active board
                             // card.
-                            int enemy_pos = Board.GetComponent<BoardController>().kthActive(0);
-                            if (you_pos > -1 && enemy_pos > -1) {
-                                MonoBehaviour.print("enemy_pos is : " + you_pos);
-                                MonoBehaviour.print("you_pos is: " + enemy_pos);
-                                StartCoroutine(Breath(Enemy.transform.GetChild(you_pos)));
+                            int you_pos = Board.GetComponent<BoardController>().kthActive(0);
+                            if (enemy_pos > -1 && you_pos > -1) {
+                                MonoBehaviour.print("enemy_pos is : " + enemy_pos);
+                                MonoBehaviour.print("you_pos is: " + you_pos);
+                                StartCoroutine(Breath(Enemy.transform.GetChild(enemy_pos)));
                                 yield return new WaitForSeconds(breath_shake_buffer - 1); //card showing power period
-                                StartCoroutine(ArrowShooting(1, enemy_pos, you_pos));//Buffer so that you can see your card shows what its doing and then arrow goes off
-                                StartCoroutine(Shake(Board.transform.GetChild(enemy_pos), Enemy.GetComponent<EnemyController>().EnemyCards[you_pos] , 0, enemy_pos));
+                                StartCoroutine(ArrowShooting(1, you_pos, enemy_pos));//Buffer so that you can see your card shows what its doing and then arrow goes off
+                                StartCoroutine(Shake(Board.transform.GetChild(you_pos), Enemy.GetComponent<EnemyController>().EnemyCards[enemy_pos] , 0, you_pos));
                                 yield return new WaitForSeconds(breath_shake_buffer);     
                                             
                             }
